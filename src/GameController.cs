@@ -28,10 +28,9 @@ public class GameController : MonoBehaviour
 	void Update ()
 	{
 
-		// While reversing, Vertical is multiplied by 1.112 every frame, so it compounds: 0.5
-		// becomes about 0.556, then 0.618, unless something else resets it.
+		// While reversing, Vertical is lifted by 1.112 every frame up to full throttle, 1.
 		if (bicycle_code.Instance.isReverseOn) {
-			outsideControls.Vertical = outsideControls.Vertical * 1.112f;
+			outsideControls.Vertical = Mathf.Min (outsideControls.Vertical * 1.112f, 1f);
 		}
 
 		//Steering...

@@ -40,6 +40,9 @@ public class MainMenuScipt : MonoBehaviour
 			PlayerPrefs.SetInt("music",0);
 		}
 		DefaultSet ();
+		if (!isSplashShown) {
+			StartCoroutine (splashdisable ());
+		}
 	}
 
 	// Update is called once per frame

@@ -58,6 +58,7 @@ public class vehicleSelection : MonoBehaviour {
 		}
 		cashtext.text = PlayerPrefs.GetInt ("cash").ToString ();
 		SetLock ();
+		SetProperties (vehiclecount);
 		// The ad button is hidden when no rewarded video is ready at start.
 		if (!AdsManager.instance.CheckRewardedVideoIsAvailable()) {
 			rewardedVideoBtn.SetActive (false);
@@ -234,6 +235,7 @@ public class vehicleSelection : MonoBehaviour {
 		vehicle.transform.GetChild (vehiclecount).gameObject.SetActive (true);
 		PlayerPrefs.SetInt ("vehicle", vehiclecount);
 		SetLock ();
+		SetProperties (vehiclecount);
 	}
 
 	public void PrevVehicle(GameObject obj){
@@ -248,6 +250,7 @@ public class vehicleSelection : MonoBehaviour {
 		vehicle.transform.GetChild (vehiclecount).gameObject.SetActive (true);
 		PlayerPrefs.SetInt ("vehicle", vehiclecount);
 		SetLock ();
+		SetProperties (vehiclecount);
 	}
 	public void Play(GameObject obj){
 		SoundManager.Instance.ClickSoundPlay ();
