@@ -31,8 +31,7 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj)
 		{
-			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-			go.destroyed = true;
+			((GameObject)obj).destroyed = true;
 			Engine.Sync ();
 		}
 
