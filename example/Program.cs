@@ -55,7 +55,7 @@ public static class Program
 			break;
 		case "enter":
 		case "exit":
-			act = () => Engine.Trigger (Find (arg), Engine.objects.Find (go => go.tag == "Player" && go.activeInHierarchy).GetComponent<Collider> (), words [0] == "enter");
+			act = () => Engine.Trigger (Find (arg), Active ().First (go => go.tag == "Player").GetComponent<Collider> (), words [0] == "enter");
 			break;
 		case "wait":
 			for (int i = (int)Math.Round (Number (arg) / FrameTime); i > 0 && !Engine.quit; i--) {

@@ -64,6 +64,16 @@ public class JobTests
 		return Engine.objects.Find (go => go.name == name).GetComponent<Text> ().text;
 	}
 
+	// Back and Escape both leave the scene for the one before it.
+	static void AssertBackAndEscape (int scene, string back, int to)
+	{
+		foreach (string command in new [] { back, "key Escape" }) {
+			Load (scene);
+			Do (command);
+			Assert.Equal (to, Engine.scene);
+		}
+	}
+
 	static controlHub Hub { get { return Get<controlHub> (); } }
 
 	static GameObject Bike { get { return VehicleManager.Instance.currentVehicle; } }
@@ -192,12 +202,7 @@ public class JobTests
 		Do ("click ModeSelection.BeachMode", "click ModeSelection.OpenOtherLink https://example.org/m", "click ModeSelection.Play");
 		Assert.True (PlayerPrefs.GetInt ("Mode") == 1 && Engine.scene == 2);
 		Assert.Contains ("open https://example.org/m", output.ToString ());
-		Load (1);
-		Do ("click ModeSelection.Back");
-		Assert.Equal (0, Engine.scene);
-		Load (1);
-		Do ("key Escape");
-		Assert.Equal (0, Engine.scene);
+		AssertBackAndEscape (1, "click ModeSelection.Back", 0);
 	}
 
 	static void AssertBars (int vehicle)
@@ -283,12 +288,7 @@ public class JobTests
 		Assert.False (Shown ("lockedDialoge"));
 		Do ("click vehicleSelection.PrevVehicle", "click vehicleSelection.Play");
 		Assert.Equal (3, Engine.scene);
-		Load (2);
-		Do ("click vehicleSelection.Back");
-		Assert.Equal (1, Engine.scene);
-		Load (2);
-		Do ("key Escape");
-		Assert.Equal (1, Engine.scene);
+		AssertBackAndEscape (2, "click vehicleSelection.Back", 1);
 	}
 
 	static Color ButtonColor (int level)
@@ -340,12 +340,7 @@ public class JobTests
 		Assert.Equal (3, Engine.scene);
 		Do ("wait 0.3");
 		Assert.Equal (5, Engine.scene);
-		Load (3);
-		Do ("click LevelSelectionScript.BackClicked");
-		Assert.Equal (2, Engine.scene);
-		Load (3);
-		Do ("key Escape");
-		Assert.Equal (2, Engine.scene);
+		AssertBackAndEscape (3, "click LevelSelectionScript.BackClicked", 2);
 	}
 
 	[Fact]
