@@ -183,12 +183,12 @@ public class UIManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// count may be negative to spend stars. The total is saved and shown only while it is not
-	/// negative. Score adds only when positive.
+	/// count may be negative to spend stars. A spend that would take the total below 0 is not
+	/// made. Score adds only when positive.
 	/// </summary>
 	public void StarCountUpdate(int count,int Score){
-		StarCount += count;
-		if (StarCount >= 0) {
+		if (StarCount + count >= 0) {
+			StarCount += count;
 			// Only single-star gains count toward this level's stars, so the 3-star ad reward is
 			// left out.
 			if (count > 0 && count <= 1) {

@@ -505,6 +505,8 @@ public class JobTests
 		Assert.Equal (Color.red, ui.StarRewardTexts.GetComponent<Text> ().color);
 		ui.StarCountUpdate (-3, 0);
 		Assert.True (PlayerPrefs.GetInt ("starcount") == 1 && TextOf ("starCountText") == "1");
+		Do ("click UIManager.AddStars 1");
+		Assert.True (PlayerPrefs.GetInt ("starcount") == 2 && TextOf ("starCountText") == "2");
 	}
 
 	[Fact]
