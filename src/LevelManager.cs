@@ -29,7 +29,7 @@ public class LevelManager : MonoBehaviour
 		// A level number of 0 or less passes this check and GetChild(-1) throws, so the stored
 		// level must be at least 1.
 		if (currentLevelNum <= transform.childCount) {
-			transform.GetChild (currentLevelNum - 1).transform.gameObject.SetActive (true);
+			transform.GetChild (currentLevelNum - 1).gameObject.SetActive (true);
 		}
 	}
 
@@ -41,6 +41,6 @@ public class LevelManager : MonoBehaviour
 	public GameObject GetPlayerPos ()
 	{
 		// The first child of each level object marks the player's start position.
-		return transform.GetChild (currentLevelNum - 1).transform.GetChild (0).gameObject;
+		return transform.GetChild (currentLevelNum - 1).GetChild (0).gameObject;
 	}
 }

@@ -35,8 +35,8 @@ public class VehicleManager : MonoBehaviour {
         CameraControler.Instance.DefaultCameraPos (currentVehicle);
 	}
 
-	public void FreezeVehicle(bool temp){
-		if (temp) {
+	public void FreezeVehicle(bool isFreeze){
+		if (isFreeze) {
 			currentVehicle.GetComponent<Rigidbody>().isKinematic = true;
 		} else {
 			currentVehicle.GetComponent<Rigidbody>().isKinematic = false;
