@@ -11,7 +11,7 @@ using UnityStandardAssets.CrossPlatformInput;
 
 public static class Program
 {
-	const float FrameTime = 1f / 60f;
+	public const float FrameTime = 1f / 60f;
 
 	public static void Main ()
 	{

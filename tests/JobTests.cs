@@ -1,5 +1,5 @@
-// One test a job of shared/jobs.md, played through the example's scenes and commands, then the
-// rules the jobs rest on.
+// One test a job of the game (menu, mode selection, garage, level selection and riding), played
+// through the example's scenes and commands, then the rules the jobs rest on.
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,7 +32,7 @@ public class JobTests
 	static void Load (int scene)
 	{
 		Engine.Load (scene);
-		Engine.Frame (1f / 60f);
+		Engine.Frame (Program.FrameTime);
 	}
 
 	static void Level (int mode, int level)
@@ -79,7 +79,7 @@ public class JobTests
 	static GameObject Bike { get { return VehicleManager.Instance.currentVehicle; } }
 
 	[Fact]
-	public void J1_MenuStart ()
+	public void MenuStart ()
 	{
 		MainMenuScipt.isSplashShown = false;
 		Load (0);
@@ -100,7 +100,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_SoundToggle ()
+	public void SoundToggle ()
 	{
 		Load (0);
 		AudioSource effects = Get<SoundManager> ().generalMusicSource;
@@ -115,7 +115,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_MusicToggle ()
+	public void MusicToggle ()
 	{
 		Load (0);
 		AudioSource music = Get<SoundManager> ().backGroundMusicSource;
@@ -126,7 +126,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_Transmission ()
+	public void Transmission ()
 	{
 		Load (0);
 		Do ("click MainMenuScipt.TransmissionNext");
@@ -137,7 +137,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_Settings ()
+	public void Settings ()
 	{
 		Load (0);
 		Do ("click MainMenuScipt.SettingBtn");
@@ -151,7 +151,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_Play ()
+	public void Play ()
 	{
 		Load (0);
 		Do ("click MainMenuScipt.PlayClicked");
@@ -167,7 +167,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_Exit ()
+	public void Exit ()
 	{
 		Load (0);
 		Do ("key Escape");
@@ -184,7 +184,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8_Links ()
+	public void Links ()
 	{
 		Load (0);
 		Do ("click MainMenuScipt.MoreApps", "click MainMenuScipt.feedBack", "click MainMenuScipt.ProLink", "click MainMenuScipt.OpenOtherLink https://example.org/x");
@@ -193,7 +193,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_Mode ()
+	public void Mode ()
 	{
 		Load (1);
 		Assert.Equal (1, PlayerPrefs.GetInt ("Mode"));
@@ -216,7 +216,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_GarageStart ()
+	public void GarageStart ()
 	{
 		PlayerPrefs.SetInt ("vehicle", 2);
 		Load (2);
@@ -235,7 +235,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_Browse ()
+	public void Browse ()
 	{
 		Load (2);
 		Do ("click vehicleSelection.NextVehicle", "wait 1");
@@ -251,7 +251,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_Buy ()
+	public void Buy ()
 	{
 		Load (2);
 		Do ("click vehicleSelection.NextVehicle", "click vehicleSelection.BuyBtn");
@@ -268,7 +268,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_CashForAVideo ()
+	public void CashForAVideo ()
 	{
 		Load (2);
 		Do ("click vehicleSelection.WatchVideo");
@@ -279,7 +279,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_LeavingTheGarage ()
+	public void LeavingTheGarage ()
 	{
 		Load (2);
 		Do ("click vehicleSelection.NextVehicle", "click vehicleSelection.Play");
@@ -297,7 +297,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_LevelList ()
+	public void LevelList ()
 	{
 		PlayerPrefs.SetInt ("Mode", 2);
 		Load (3);
@@ -313,7 +313,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_ChooseALevel ()
+	public void ChooseALevel ()
 	{
 		PlayerPrefs.SetInt ("Mode", 1);
 		PlayerPrefs.SetInt ("Mode1unlocklevelno", 5);
@@ -327,7 +327,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_PlayALevel ()
+	public void PlayALevel ()
 	{
 		PlayerPrefs.SetInt ("Mode", 2);
 		Load (3);
@@ -344,7 +344,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_LevelStart ()
+	public void LevelStart ()
 	{
 		PlayerPrefs.SetInt ("vehicle", 1);
 		Level (1, 2);
@@ -370,7 +370,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_TiltSteering ()
+	public void TiltSteering ()
 	{
 		Ride ();
 		Assert.True (PlayerPrefs.GetFloat ("TiltSensitivity") == 1.7f && Get<UIManager> ().steerSensitivityValue.value == 1.7f);
@@ -383,7 +383,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J20_ButtonSteering ()
+	public void ButtonSteering ()
 	{
 		Ride ();
 		Do ("click GameController.ChangeSteerType");
@@ -401,7 +401,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J20_OnlyASidesOwnReleaseValueReleasesIt ()
+	public void OnlyASidesOwnReleaseValueReleasesIt ()
 	{
 		Ride ();
 		Do ("click GameController.ChangeSteerType", "click GameController.SteerBtn -1", "click GameController.SteerBtn 0.001", "click GameController.SteerBtn 0", "wait 1.1");
@@ -409,7 +409,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J21_ThrottleAndTouchButtons ()
+	public void ThrottleAndTouchButtons ()
 	{
 		Ride ();
 		Do ("click GameController.Race true");
@@ -431,7 +431,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J22_Pause ()
+	public void Pause ()
 	{
 		Ride ();
 		Do ("click GameController.Pause");
@@ -446,7 +446,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J23_Reset ()
+	public void Reset ()
 	{
 		PlayerPrefs.SetInt ("starcount", 2);
 		Ride ();
@@ -466,7 +466,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J24_OutOfStars ()
+	public void OutOfStars ()
 	{
 		Ride ();
 		Do ("click GameController.Reset", "click GameController.WatchVideotoGetStars");
@@ -478,7 +478,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J25_SaveLevel ()
+	public void SaveLevel ()
 	{
 		PlayerPrefs.SetInt ("starcount", 3);
 		Ride ();
@@ -493,7 +493,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J26_StarsAndScore ()
+	public void StarsAndScore ()
 	{
 		Ride ();
 		UIManager ui = Get<UIManager> ();
@@ -510,7 +510,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J27_LevelComplete ()
+	public void LevelComplete ()
 	{
 		PlayerPrefs.SetInt ("cash", 50);
 		PlayerPrefs.SetInt ("Mode2unlocklevelno", 2);
@@ -541,7 +541,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J27_ProgressIsKeptPerModeAndNeverLowered ()
+	public void ProgressIsKeptPerModeAndNeverLowered ()
 	{
 		PlayerPrefs.SetInt ("Mode1unlocklevelno", 5);
 		Level (1, 2);
@@ -554,7 +554,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J28_RateUs ()
+	public void RateUs ()
 	{
 		Ride ();
 		Do ("click UIManager.RateUsActive");
@@ -567,7 +567,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J29_Camera ()
+	public void Camera ()
 	{
 		Ride ();
 		CameraControler camera = Get<CameraControler> ();
@@ -578,7 +578,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J30_Freeze ()
+	public void Freeze ()
 	{
 		Ride ();
 		Rigidbody body = Bike.GetComponent<Rigidbody> ();
@@ -593,7 +593,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J31_HudCalls ()
+	public void HudCalls ()
 	{
 		Ride ();
 		Do ("click UIManager.ChangeReverseBtnColor true");
@@ -607,7 +607,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J32_Scenery ()
+	public void Scenery ()
 	{
 		Ride ();
 		Transform wheel = Bike.transform.GetChild (0);
@@ -623,7 +623,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J33_SoundManager ()
+	public void SoundManager ()
 	{
 		PlayerPrefs.SetInt ("sound", 1);
 		PlayerPrefs.SetInt ("music", 1);
